@@ -1,0 +1,39 @@
+using System;
+
+using NetAPI;
+
+namespace NetAPI
+{
+
+	/// <summary>
+	/// Summary description for Resources.
+	/// </summary>
+	
+	public class Resources
+	{
+	
+		public static void TestProc(MainTest.DisplayLineDelegate showLine)
+		{
+			bool delay = false;
+			try
+			{
+				showLine("Creating a Resources object");
+				ResourcesAPI R1 = new ResourcesAPI("NetAPI");
+				if (delay)
+					System.Threading.Thread.Sleep(500);
+				showLine("Loading LNT");
+				int x = R1.LoadLNT("Alias","TextLines.lnt");
+				showLine(x.ToString());
+			}
+			catch (Exception XX)
+			{
+				// Any exception ends the test, and its message goes to the callback rather than to
+				// the caller.
+				showLine("FAILURE:" + XX.Message);
+			}
+		}
+		public Resources()
+		{
+		}
+	}
+}
