@@ -89,27 +89,32 @@ namespace NetAPI
 
                 int type = BitConverter.ToInt32(message, 0);
                 int state = BitConverter.ToInt32(message, 4);
+                EventHandler handler = null;
                 if (type == PBT_RESUME)
-                    Raise(Resume);
-                else if (type != PBT_TRANSITION)
-                    continue;
-                else if ((state & POWER_STATE_ON) != 0)
-                    Raise(On);
-                else if ((state & POWER_STATE_OFF) != 0)
-                    Raise(Off);
-                else if ((state & POWER_STATE_IDLE) != 0)
-                    Raise(Idle);
-                else if ((state & POWER_STATE_SUSPEND) != 0)
-                    Raise(Suspend);
-                else if ((state & POWER_STATE_USERIDLE) != 0)
-                    Raise(UserIdle);
+                    handler = Resume;
+                else if (type == PBT_TRANSITION)
+                    handler = Transition(state);
+                if (handler != null)
+                    handler(this, EventArgs.Empty);
             }
         }
 
-        void Raise(EventHandler handler)
+        /// <summary>
+        /// The event of the power state that a PBT_TRANSITION message names in its flags.
+        /// </summary>
+        EventHandler Transition(int state)
         {
-            if (handler != null)
-                handler(this, EventArgs.Empty);
+            if ((state & POWER_STATE_ON) != 0)
+                return On;
+            if ((state & POWER_STATE_OFF) != 0)
+                return Off;
+            if ((state & POWER_STATE_IDLE) != 0)
+                return Idle;
+            if ((state & POWER_STATE_SUSPEND) != 0)
+                return Suspend;
+            if ((state & POWER_STATE_USERIDLE) != 0)
+                return UserIdle;
+            return null;
         }
 
         public void Dispose()

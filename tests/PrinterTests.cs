@@ -29,7 +29,7 @@ namespace NetAPI.Tests
 				Assert.Equal(0, printer.Print("Label", fields, 1, 2));
 				Assert.Equal(0, printer.Print(3, "Label", "x", 7));
 				Assert.Equal(0, printer.Print(2, "Label", fields));
-				Assert.Equal(0, printer.Print(4, "Label", fields, 3, 3));
+				Assert.Equal(0, printer.Print(4, "Label", fields, 2, 3));
 				Assert.Equal(0, printer.PrintFile("TextLines.lnt", "x"));
 				Assert.Equal(0, printer.PrintFile(2, "TextLines.lnt", fields));
 			});
@@ -39,7 +39,7 @@ namespace NetAPI.Tests
 				"Printer1: Label x1: [b] [c]\n" +
 				"Printer1: Label x3: [x] [7]\n" +
 				"Printer1: Label x2: [a] [b] [c] [d]\n" +
-				"Printer1: Label x4: [d]\n" +
+				"Printer1: Label x4: [c] [d]\n" +
 				"Printer1: TextLines.lnt x1: [x]\n" +
 				"Printer1: TextLines.lnt x1: [a] [b] [c] [d]\n", output);
 		}
@@ -104,7 +104,7 @@ namespace NetAPI.Tests
 		}
 
 		[Fact]
-		public void ReportsAndClearsErrors()
+		public void AbortsResetsAndCountsThePrinters()
 		{
 			Assert.Equal(2, printer.PrinterCount);
 			Assert.Equal(0, printer.AbortError());

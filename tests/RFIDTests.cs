@@ -17,11 +17,9 @@ namespace NetAPI.Tests
 
 		static readonly byte[] Epc = { 0x30, 0x14, 0x25, 0x36, 0x47, 0x58, 0x69, 0x7A, 0x8B, 0x9C, 0xAD, 0xBE };
 
-		public RFIDTests()
-		{
-			SerialReader.Field = new List<FieldTag> { new FieldTag(new byte[12]) };
-		}
-
+		/// <summary>
+		/// Puts one blank tag back in the field, as the reader's stand-in starts with.
+		/// </summary>
 		public void Dispose()
 		{
 			SerialReader.Field = new List<FieldTag> { new FieldTag(new byte[12]) };
