@@ -568,6 +568,14 @@ typedef struct Application
 
 static Application *applications;
 
+static Application **FindApplication(const char *name)
+{
+	Application **application = &applications;
+	while (*application && strcmp((*application)->name, name))
+		application = &(*application)->next;
+	return application;
+}
+
 // The simulated battery: a two-cell pack read in millivolts, which sags under the print head's
 // load, and a backup cell.
 #define BATTERY_EMPTY 6400
@@ -646,9 +654,7 @@ int CallShowBattery(void *system)
 
 int CallRegisterApplicationVersion(void *system, const char *name, const char *version)
 {
-	Application **application = &applications;
-	while (*application && strcmp((*application)->name, name))
-		application = &(*application)->next;
+	Application **application = FindApplication(name);
 	if (!*application)
 	{
 		*application = calloc(1, sizeof(Application));
@@ -663,9 +669,7 @@ int CallRegisterApplicationVersion(void *system, const char *name, const char *v
 int CallDeregisterApplicationVersion(void *system, const uint16_t *wideName)
 {
 	char *name = FromWide(wideName);
-	Application **application = &applications, *found;
-	while (*application && strcmp((*application)->name, name))
-		application = &(*application)->next;
+	Application **application = FindApplication(name), *found;
 	free(name);
 	if (!(found = *application))
 		return ERR_NOT_REGISTERED;
