@@ -86,8 +86,8 @@ namespace NetAPI
             }
             callback = notifyCallback;
             // The native call writes the notification handle into hNotify, which Dispose later
-            // closes.
-            RegistryNotifyCallback(
+            // closes. The HRESULT it returns throws when it tells of a failure.
+            Marshal.ThrowExceptionForHR((int)RegistryNotifyCallback(
                 h,
                 strSubKey,
                 strValue,
@@ -95,7 +95,7 @@ namespace NetAPI
                 0,
                 ref x,
                 ref hNotify
-            );
+            ).ToInt64());
         } /* Notifier constructor */
 
         public void Dispose()

@@ -716,7 +716,13 @@ namespace NetAPI
 					return -1;
 			}
 
-			return PrinterAPI.CallPrintFileByOrderedArray(m_pNativeObject, strFilePath, fields.Length, fields);
+			// The native call has no quantity argument, so it runs once a label, and at least once.
+			int result;
+			int nPrinted = 0;
+			do
+				result = PrinterAPI.CallPrintFileByOrderedArray(m_pNativeObject, strFilePath, fields.Length, fields);
+			while (result == 0 && ++nPrinted < nQuantity);
+			return result;
 		}
 	}
 }

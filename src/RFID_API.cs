@@ -86,39 +86,49 @@ namespace NetAPI
 
             #endregion
 
-            //Initialize configs
-            if (File.Exists("\\windows\\RFIDConfig.txt"))
+            // A failed start releases what it has taken, as Dispose does, before the exception
+            // reaches the caller.
+            try
             {
-                // Defaults apply only when the file is missing. An existing file with no SET line
-                // leaves all three values at zero.
-                using (StreamReader sr = new StreamReader("\\windows\\RFIDConfig.txt"))
+                //Initialize configs
+                if (File.Exists("\\windows\\RFIDConfig.txt"))
                 {
-                    string line;
-                    while ((line = sr.ReadLine()) != null)
+                    // Defaults apply only when the file is missing. An existing file with no SET line
+                    // leaves all three values at zero.
+                    using (StreamReader sr = new StreamReader("\\windows\\RFIDConfig.txt"))
                     {
-                        // Only lines with at least five fields and SET in the fifth are applied,
-                        // and the first field is ignored. A later SET line overrides an earlier
-                        // one. Example: "x,40,15,17,SET" gives attenuation 40, read power 1500,
-                        // write power 1700.
-                        string[] parts = line.Split(new char[] { ',' });
-                        if (parts.Length > 4 && parts[4].CompareTo("SET") == 0) //char[4] == flag
+                        string line;
+                        while ((line = sr.ReadLine()) != null)
                         {
-                            //Set attenuation, readpower, writepower
-                            attenuationValue = Convert.ToInt32(parts[1]);
-                            readPower = Convert.ToInt32(parts[2]) * 100;
-                            writePower = Convert.ToInt32(parts[3]) * 100;
+                            // Only lines with at least five fields and SET in the fifth are applied,
+                            // and the first field is ignored. A later SET line overrides an earlier
+                            // one. Example: "x,40,15,17,SET" gives attenuation 40, read power 1500,
+                            // write power 1700.
+                            string[] parts = line.Split(new char[] { ',' });
+                            if (parts.Length > 4 && parts[4].CompareTo("SET") == 0) //char[4] == flag
+                            {
+                                //Set attenuation, readpower, writepower
+                                attenuationValue = Convert.ToInt32(parts[1]);
+                                readPower = Convert.ToInt32(parts[2]) * 100;
+                                writePower = Convert.ToInt32(parts[3]) * 100;
+                            }
                         }
                     }
                 }
-            }
-            else
-            {
-                attenuationValue = defaultAttenuator;
-                readPower = defaultReadPower;
-                writePower = defaultWritePower;
-            }
+                else
+                {
+                    attenuationValue = defaultAttenuator;
+                    readPower = defaultReadPower;
+                    writePower = defaultWritePower;
+                }
 
-            PowerUp();
+                PowerUp();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         #region Property accessors
@@ -236,7 +246,12 @@ namespace NetAPI
                 throw new MultipleTagsException();
             }
 
-            // Only the first epc.Length bytes of the read EPC are compared.
+            // No tag, or an EPC shorter than the one written, fails the check. Only the first
+            // epc.Length bytes of the read EPC are compared.
+            if (tags.Length == 0 || tags[0].Epc.Length < epc.Length)
+            {
+                throw new TagVerifyFailedException();
+            }
             for (int i = 0; i < epc.Length; i++)
             {
                 if (epc[i] != tags[0].Epc[i])

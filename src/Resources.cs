@@ -18,12 +18,14 @@ namespace NetAPI
 			try
 			{
 				showLine("Creating a Resources object");
-				ResourcesAPI R1 = new ResourcesAPI("NetAPI");
-				if (delay)
-					System.Threading.Thread.Sleep(500);
-				showLine("Loading LNT");
-				int x = R1.LoadLNT("Alias","TextLines.lnt");
-				showLine(x.ToString());
+				using (ResourcesAPI R1 = new ResourcesAPI("NetAPI"))
+				{
+					if (delay)
+						System.Threading.Thread.Sleep(500);
+					showLine("Loading LNT");
+					int x = R1.LoadLNT("Alias","TextLines.lnt");
+					showLine(x.ToString());
+				}
 			}
 			catch (Exception XX)
 			{

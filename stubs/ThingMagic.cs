@@ -72,12 +72,14 @@ namespace RFID.ThingMagic
 
     /// <summary>
     /// A tag in the simulated field. One that keeps its EPC takes a write without error but does
-    /// not change, as a locked or failing tag does.
+    /// not change, as a locked or failing tag does. A silent one takes a write but does not answer
+    /// a read, as a tag that leaves the field does.
     /// </summary>
     public class FieldTag
     {
         public byte[] Epc;
         public bool KeepsEpc;
+        public bool Silent;
 
         public FieldTag(byte[] epc)
         {
@@ -127,7 +129,7 @@ namespace RFID.ThingMagic
         public override TagReadData[] Read(int timeout)
         {
             CheckConnected();
-            return Field.ConvertAll(tag => new TagReadData(tag.Epc)).ToArray();
+            return Field.FindAll(tag => !tag.Silent).ConvertAll(tag => new TagReadData(tag.Epc)).ToArray();
         }
 
         public override object ExecuteTagOp(TagOp tagOP, TagFilter target)

@@ -41,6 +41,7 @@ namespace NetAPI.Tests
 				"Printer1: Label x2: [a] [b] [c] [d]\n" +
 				"Printer1: Label x4: [c] [d]\n" +
 				"Printer1: TextLines.lnt x1: [x]\n" +
+				"Printer1: TextLines.lnt x1: [a] [b] [c] [d]\n" +
 				"Printer1: TextLines.lnt x1: [a] [b] [c] [d]\n", output);
 		}
 

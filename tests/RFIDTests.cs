@@ -59,6 +59,14 @@ namespace NetAPI.Tests
 					Assert.Equal(1800, Param(rfid, "/reader/radio/writePower"));
 					Assert.Equal(Device.PowerBits | 0x06, Device.ExpanderRegister(Output));
 				}
+
+				// A start that fails on the file leaves the module unpowered and deaf to power events.
+				File.WriteAllLines(ConfigFile, new[] { "x,thirty,12,18,SET" });
+				Assert.Throws<FormatException>(() => new RFID_API());
+				Device.SetPowerState(Device.POWER_STATE_SUSPEND);
+				Device.SetPowerState(Device.POWER_STATE_ON);
+				Thread.Sleep(500);
+				Assert.Equal(0x06, Device.ExpanderRegister(Output));
 			}
 			finally
 			{
@@ -113,10 +121,17 @@ namespace NetAPI.Tests
 				SerialReader.Field.Add(new FieldTag(new byte[12]));
 				Assert.Throws<MultipleTagsException>(() => rfid.EncodeTag(Epc));
 
-				SerialReader.Field.Clear();
-				SerialReader.Field.Add(new FieldTag(new byte[12]) { KeepsEpc = true });
-				string output = Device.Output(() => Assert.Throws<TagVerifyFailedException>(() => rfid.EncodeTag(Epc)));
-				Assert.Equal("Printer1: diagnostic label Checkerboard\n", output);
+				// The read-back finds the old EPC, a shorter one that starts alike, or no tag.
+				string output = Device.Output(() =>
+				{
+					foreach (FieldTag tag in new[] { new FieldTag(new byte[12]) { KeepsEpc = true },
+						new FieldTag(Epc.Take(4).ToArray()) { KeepsEpc = true }, new FieldTag(new byte[12]) { Silent = true } })
+					{
+						SerialReader.Field = new List<FieldTag> { tag };
+						Assert.Throws<TagVerifyFailedException>(() => rfid.EncodeTag(Epc));
+					}
+				});
+				Assert.Equal(string.Concat(Enumerable.Repeat("Printer1: diagnostic label Checkerboard\n", 3)), output);
 			}
 		}
 
