@@ -121,7 +121,7 @@ namespace NetAPI
 
             //Set least significant bit on if need be
             if (LSB)
-                value[0] |= (byte)(0x01);
+                value[0] |= 0x01;
 
             // Bits are written before the latch is raised, so they are already stable when it
             // latches.

@@ -43,7 +43,7 @@ namespace NetAPI.CoreAPI
 
             showLine(string.Format("GetCapture: {0}", hwnd2));
 
-            if (hwnd1 == IntPtr.Zero || hwnd2 == IntPtr.Zero || (IntPtr)hwnd1 != hwnd2)
+            if (hwnd1 == IntPtr.Zero || hwnd2 == IntPtr.Zero || hwnd1 != hwnd2)
             {
                 showLine("FAILURE: Invalid HWND detected");
             }
