@@ -60,11 +60,11 @@ namespace NetAPI
             Notifier.REGISTRYNOTIFYCALLBACKT notifyCallback
         )
         {
-            Notifier.NOTIFICATIONCONDITION x =
+            Notifier.NOTIFICATIONCONDITION condition =
                 new Notifier.NOTIFICATIONCONDITION();
-            x.ctComparisonType = 0; // REG_CT_ANYCHANGE
-            x.dw = 0;
-            x.dwMask = -1;
+            condition.ctComparisonType = 0; // REG_CT_ANYCHANGE
+            condition.dw = 0;
+            condition.dwMask = -1;
             UIntPtr h = UIntPtr.Zero;
             // Keys are compared by reference to the predefined roots, so only those four map to a
             // native handle; any other key leaves h at zero.
@@ -93,7 +93,7 @@ namespace NetAPI
                 strValue,
                 notifyCallback,
                 0,
-                ref x,
+                ref condition,
                 ref hNotify
             ).ToInt64());
         } /* Notifier constructor */

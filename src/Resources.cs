@@ -23,8 +23,8 @@ namespace NetAPI
 					if (delay)
 						System.Threading.Thread.Sleep(500);
 					showLine("Loading LNT");
-					int x = R1.LoadLNT("Alias","TextLines.lnt");
-					showLine(x.ToString());
+					int result = R1.LoadLNT("Alias","TextLines.lnt");
+					showLine(result.ToString());
 				}
 			}
 			catch (Exception XX)
