@@ -845,7 +845,7 @@ namespace NetAPI {
             }
         } 
 
-        #region Code General
+        #region Codabar
         /// <summary>
         /// This is refreshed by any Codabar getter. Setters send it with only the one changed field
         /// marked in the filter.
